@@ -17,4 +17,16 @@ namespace OHMS.Provider.Models
         }
     }
 
+    /// <summary>
+    /// The Identity database: the sign-ins, each user's type row and the log of their sessions.
+    /// </summary>
+    public class ApplicationDbContext : IdentityDbContext
+    {
+        public ApplicationDbContext(DbContextOptions<ApplicationDbContext> options) : base(options)
+        {
+        }
+
+        public DbSet<AspnetUsersType> AspnetUsersType { get; set; }
+        public DbSet<UserSession> UserSession { get; set; }
+    }
 }

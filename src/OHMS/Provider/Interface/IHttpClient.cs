@@ -1,0 +1,9 @@
+using System.Net.Http;
+
+namespace OHMS.Provider.Interface
+{
+    public interface IHttpClient
+    {
+        HttpClient GetClient();
+    }
+}

@@ -1,7 +1,7 @@
 // Stand-in for the portal's back-end web API, which cannot be had here. It serves the routes that
 // ApiMethods calls from the seed data it ships (seed.json), keeps every change in memory while it
-// runs and computes each answer from that data. Start it alone with
-//   dotnet run --project stubs/BackendApi -- --urls http://127.0.0.1:5180
+// runs and computes each answer from that data. It listens on http://127.0.0.1:5180 unless told
+// otherwise (--urls); start it alone with: dotnet run --project stubs/BackendApi
 using System.Reflection;
 using System.Text.Json;
 using CYRODOR.OHMS.Domain.DTO;
@@ -15,7 +15,9 @@ public static class BackendApiHost
 
     public static WebApplication Build(string[] args)
     {
-        var app = WebApplication.CreateBuilder(args).Build();
+        var builder = WebApplication.CreateBuilder(args);
+        if (builder.Configuration["urls"] == null) builder.WebHost.UseUrls("http://127.0.0.1:5180");
+        var app = builder.Build();
         using var seed = typeof(BackendApiHost).Assembly.GetManifestResourceStream("seed.json");
         var db = JsonSerializer.Deserialize<Data>(seed, new JsonSerializerOptions(JsonSerializerDefaults.Web));
 

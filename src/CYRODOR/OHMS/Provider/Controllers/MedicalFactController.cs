@@ -46,7 +46,6 @@ namespace CYRODOR.OHMS.Provider.Controllers
         public async Task<IActionResult> Family(int id)
         {
             var model = _mapper.Map<FamilyMedicalFact>(await _api.GetFamilyMedicalFactsAsync(id)) ?? new FamilyMedicalFact();
-            model.FamilyLR = await _api.GetAdditionalFamilyFieldsAsync(id);
             return await Show(model, id);
         }
 
@@ -55,7 +54,6 @@ namespace CYRODOR.OHMS.Provider.Controllers
         {
             if (!ModelState.IsValid)
             {
-                model.FamilyLR = await _api.GetAdditionalFamilyFieldsAsync(id);
                 return await Show(model, id);
             }
             model.LeaveId = id;
@@ -67,11 +65,15 @@ namespace CYRODOR.OHMS.Provider.Controllers
 
         /// <summary>
         /// Shows the form with what it holds beside the facts: the employee, the provider and the
-        /// date the request reached the provider.
+        /// date the request reached the provider, and for a family member the care asked for.
         /// </summary>
         private async Task<IActionResult> Show(EmployeeMedicalFact model, int id)
         {
             model.LeaveId = id;
+            if (model is FamilyMedicalFact family)
+            {
+                family.FamilyLR = await _api.GetAdditionalFamilyFieldsAsync(id);
+            }
             var details = await _api.GetLeaveRequestDetailsAsync(id);
             if (details?.LeaveRequest != null)
             {

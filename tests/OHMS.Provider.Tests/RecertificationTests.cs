@@ -1,3 +1,6 @@
+using Microsoft.Extensions.DependencyInjection;
+using OHMS.Provider.Interface;
+using OHMS.Provider.Models;
 using Xunit;
 using static OHMS.Provider.Tests.PortalFixture;
 
@@ -54,5 +57,17 @@ public class RecertificationTests(PortalFixture fixture)
     {
         var page = await Post(await fixture.SignIn(), "/Recertification/Respond", ("RecertificationId", "999"), ("IsSubmit", "false"));
         Assert.Contains("The recertification request could not be updated", page);
+    }
+
+    [Fact]
+    public async Task ListingTwiceInOneRequestScopeFindsTheProvidersRequestsBothTimes()
+    {
+        using var scope = fixture.Portal.Services.CreateScope();
+        var api = scope.ServiceProvider.GetRequiredService<ApiMethods>();
+        foreach (var _ in new[] { 1, 2 })
+        {
+            var list = await api.GetHCPRecertificationAsync(new RecertificationFilter(), new PageInfo(), null, null, "drsmith");
+            Assert.Equal(6, list.Requests.Count());
+        }
     }
 }

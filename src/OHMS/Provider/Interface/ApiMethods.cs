@@ -99,7 +99,7 @@ using Newtonsoft.Json;
 
             // A null pageNumber or pgSize concatenates as an empty string, which sends
             // "page=&pagesize=".
-            var res = await _client.GetAsync("Provider/providerleaverequest?hcpLoginName=" + Escape(userName) + "&sort=" + Escape(sort) + "&page=" + pageNumber + "&pagesize=" + pgSize + "&filterName=" + Escape(filteredBy) + "&filterValue=" + Escape(filteredValue) + "&recordStatus=" + recordStatus);
+            using var res = await _client.GetAsync("Provider/providerleaverequest?hcpLoginName=" + Escape(userName) + "&sort=" + Escape(sort) + "&page=" + pageNumber + "&pagesize=" + pgSize + "&filterName=" + Escape(filteredBy) + "&filterValue=" + Escape(filteredValue) + "&recordStatus=" + recordStatus);
             if (res.IsSuccessStatusCode)
             {
                 var response = await res.Content.ReadAsStringAsync();
@@ -132,9 +132,10 @@ using Newtonsoft.Json;
                 ? userId
                 : userId.Substring(userId.IndexOf("\\") + 1, userId.Length - (userId.IndexOf("\\") + 1));
 
-            _client.DefaultRequestHeaders.Add("X-UserId", user);
+            using var request = new HttpRequestMessage(HttpMethod.Get, "recertification/providerrequests?" + query);
+            request.Headers.Add("X-UserId", user);
 
-            var response = await _client.GetAsync("recertification/providerrequests?" + query);
+            using var response = await _client.SendAsync(request);
             if (response.IsSuccessStatusCode)
             {
                 var res = await response.Content.ReadAsStringAsync();
@@ -159,12 +160,12 @@ using Newtonsoft.Json;
 
         public async Task<bool?> UpdateRecertificationRequestAsync(UpdateRecertificationDTO updateRequest, string userId)
         {
-            _client.DefaultRequestHeaders.Add("X-UserId", "provider");
-
             var content = JsonConvert.SerializeObject(updateRequest);
             var httpContent = new StringContent(content, System.Text.Encoding.UTF8, "application/json");
-            
-            var response = await _client.PutAsync($"recertification/request/{updateRequest.Id}", httpContent);
+            using var request = new HttpRequestMessage(HttpMethod.Put, $"recertification/request/{updateRequest.Id}") { Content = httpContent };
+            request.Headers.Add("X-UserId", userId);
+
+            using var response = await _client.SendAsync(request);
 
             // The result is true only for a success status and false otherwise, never null.
             return response.IsSuccessStatusCode;

@@ -28,7 +28,7 @@ namespace OHMS.Provider.Models
         /// </summary>
         public async Task SendEmailAsync(string email, string subject, string message)
         {
-            SmtpClient smtp = new SmtpClient
+            using SmtpClient smtp = new SmtpClient
             {
                 Host = Config["SMTPServer"],
                 DeliveryMethod = SmtpDeliveryMethod.Network,

@@ -59,8 +59,8 @@ public static class BackendApiHost
         {
             var provider = db.ProviderByLogin(request.Headers["X-UserId"].FirstOrDefault());
             if (provider == null) return Results.NotFound();
-            var rows = db.Recertifications.Where(r => statusId == 0 || r.StatusId == statusId).Select(db.RecertificationRow)
-                .Where(r => db.Leave(r.LeaveId)?.ProviderId == provider.ProviderId);
+            var rows = db.Recertifications.Where(r => (statusId == 0 || r.StatusId == statusId) && db.Leave(r.LeaveId)?.ProviderId == provider.ProviderId)
+                .Select(db.RecertificationRow);
             var sorted = Sorted(Filtered(rows, filterBy, filterValue), sortColumn, "DESC".Equals(sortOrder, StringComparison.OrdinalIgnoreCase)).ToList();
             response.Headers["X-Pagination"] = sorted.Count.ToString();
             return Results.Ok(sorted.Skip((pageIndex - 1) * pageSize).Take(pageSize));

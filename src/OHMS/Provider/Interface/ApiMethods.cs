@@ -1,4 +1,3 @@
-using OHMS.Provider.Identity;
 using X.PagedList;
 using CYRODOR.OHMS.Domain.Entities;
 using CYRODOR.OHMS.Domain.DTO;
@@ -11,10 +10,9 @@ using OHMS.Provider.Helpers;
 using System.Net.Http;
 using System.Text;
 using Microsoft.AspNetCore.Mvc.Rendering;
-using Microsoft.AspNetCore.Identity;
 using Newtonsoft.Json;
 
-        namespace OHMS.Provider.Interface
+namespace OHMS.Provider.Interface
 {
     /// <summary>
     /// This class wraps the back-end calls. A failed status is turned into null, an empty value or
@@ -81,7 +79,7 @@ using Newtonsoft.Json;
         {
             var providerLicenseResp = "";
             // The raw response body is returned as it is; an empty string means the call failed.
-            using (var response = await _client.GetAsync(string.Format("ProviderRegistration/providerLicense?providerLicense=" + Escape(licence) + "&providerLicenseState=" + Escape(state))))
+            using (var response = await _client.GetAsync("ProviderRegistration/providerLicense?providerLicense=" + Escape(licence) + "&providerLicenseState=" + Escape(state)))
             {
                 if (response.IsSuccessStatusCode)
                 {
@@ -161,7 +159,7 @@ using Newtonsoft.Json;
         public async Task<bool?> UpdateRecertificationRequestAsync(UpdateRecertificationDTO updateRequest, string userId)
         {
             var content = JsonConvert.SerializeObject(updateRequest);
-            var httpContent = new StringContent(content, System.Text.Encoding.UTF8, "application/json");
+            var httpContent = new StringContent(content, Encoding.UTF8, "application/json");
             using var request = new HttpRequestMessage(HttpMethod.Put, $"recertification/request/{updateRequest.Id}") { Content = httpContent };
             request.Headers.Add("X-UserId", userId);
 
@@ -241,7 +239,7 @@ using Newtonsoft.Json;
                 if (response.IsSuccessStatusCode)
                 {
                     var res = await response.Content.ReadAsStringAsync();
-                    statuslist = (JsonConvert.DeserializeObject<List<CaseStatus>>(res));
+                    statuslist = JsonConvert.DeserializeObject<List<CaseStatus>>(res);
 
                 }
             }
@@ -399,12 +397,12 @@ using Newtonsoft.Json;
                 if (response.IsSuccessStatusCode)
                 {
                     var res = await response.Content.ReadAsStringAsync();
-                    var data = JsonConvert.DeserializeObject<CYRODOR.OHMS.Domain.Entities.CaseHistory>(res);
+                    var data = JsonConvert.DeserializeObject<CaseHistory>(res);
                     if (data != null)
                     {
                         // The CreatedDate of the returned case history entry serves as the date
                         // the request was submitted to the provider.
-                        return (data.CreatedDate);
+                        return data.CreatedDate;
                     }
                 }
             }
@@ -468,8 +466,7 @@ using Newtonsoft.Json;
             // and dispose it.
             var content = JsonConvert.SerializeObject(provider);
             var httpContent = new StringContent(content, Encoding.UTF8, "application/json");
-            var response = await _client.PostAsync("ProviderRegistration/providerregistration", httpContent);
-            return response;
+            return await _client.PostAsync("ProviderRegistration/providerregistration", httpContent);
         }
 
         //Save/Post Employee Medical Fact Details
@@ -478,8 +475,7 @@ using Newtonsoft.Json;
             // The response is handed back to the caller, who owns the status check and disposal.
             var content = JsonConvert.SerializeObject(DomainMFE);
             var httpContent = new StringContent(content, Encoding.UTF8, "application/json");
-            var response = await _client.PostAsync("provider/medicalFactemployee", httpContent);
-            return response;
+            return await _client.PostAsync("provider/medicalFactemployee", httpContent);
         }
 
         //Save/Post Family Medical Fact Details
@@ -488,8 +484,7 @@ using Newtonsoft.Json;
             // The response is handed back to the caller, who owns the status check and disposal.
             var content = JsonConvert.SerializeObject(DomainMFF);
             var httpContent = new StringContent(content, Encoding.UTF8, "application/json");
-            var response = await _client.PostAsync("provider/medicalFactfamily", httpContent);
-            return response;
+            return await _client.PostAsync("provider/medicalFactfamily", httpContent);
         }
     }
 }

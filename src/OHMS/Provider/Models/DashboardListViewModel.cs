@@ -1,6 +1,5 @@
 using CYRODOR.OHMS.Domain.Entities;
 using System;
-using System.ComponentModel.DataAnnotations;
 using X.PagedList;
 namespace OHMS.Provider.Models
 {

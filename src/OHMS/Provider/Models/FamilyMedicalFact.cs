@@ -1,6 +1,4 @@
-using CYRODOR.OHMS.Domain.Entities;
 using System;
-using System.ComponentModel.DataAnnotations;
 
 namespace OHMS.Provider.Models
 {
